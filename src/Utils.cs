@@ -90,9 +90,9 @@ namespace Common
         public static string FileToMD5(string filePath)
         {
 
-            // FileMode.Open throws if the file is missing and opens it with default read-write
-            // access.
-            using (FileStream fs = new FileStream(filePath, FileMode.Open))
+            // FileMode.Open throws if the file is missing; FileAccess.Read opens it for reading
+            // only, so other readers and read-only files are no obstacle.
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
                 return MD5ByteToString(md5.ComputeHash(fs));
