@@ -44,10 +44,10 @@ namespace Common
 
             // Only instance members are found, public or not. A missing or overloaded name makes
             // GetMethod return null or throw.
-            var MethodInfo = instance.GetType().GetMethod(method, bindFlags);
+            var methodInfo = instance.GetType().GetMethod(method, bindFlags);
 
             // The cast to T fails if the return type differs. A void method yields null.
-            return (T)MethodInfo.Invoke(instance, parameters);
+            return (T)methodInfo.Invoke(instance, parameters);
         }
 
         public static T InvokeField<T>(object instance, string field)
@@ -57,9 +57,9 @@ namespace Common
                             BindingFlags.NonPublic;
             // A field inherited as private from a base type is not found, because GetField only
             // looks at the declared runtime type's visible members.
-            var fieldx = instance.GetType().GetField(field, bindFlags);
+            var fieldInfo = instance.GetType().GetField(field, bindFlags);
 
-            return (T)fieldx.GetValue(instance);
+            return (T)fieldInfo.GetValue(instance);
         }
 
         public static byte[] Base64ToBytes(string str)
