@@ -104,7 +104,7 @@ namespace Common
 
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
             
-            return MD5ByteToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str)));
+            return MD5ByteToString(md5.ComputeHash(Encoding.UTF8.GetBytes(str)));
         }
 
         public static string MD5ByteToString(byte[] bytes) {
