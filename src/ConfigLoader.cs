@@ -40,8 +40,7 @@ namespace Common
             }
             
             var configPath = Path.GetDirectoryName(assemblyPath) + "/../../ModuleData/config.json";
-            var dir = new DirectoryInfo(configPath);
-            return dir.FullName;
+            return new DirectoryInfo(configPath).FullName;
         });
 
         public static ConfigLoader<T> Instance => _instance.Value;
