@@ -6,11 +6,11 @@ namespace Common
     /// </summary>
     public static class ModuleColors
     {
-            public static readonly uint modMainColor = 14906114u;
-        public static readonly uint green = 4282569842u;
-        public static readonly uint red = 12517376u;
-        public static readonly uint grey = 14606046u;
-        public static readonly uint yellow = 15120402u;
+        public static readonly uint modMainColor = 0xE37302u;
+        public static readonly uint green = 0xFF42D472u;
+        public static readonly uint red = 0xBF0000u;
+        public static readonly uint grey = 0xDEDEDEu;
+        public static readonly uint yellow = 0xE6B812u;
     }
 
 }
